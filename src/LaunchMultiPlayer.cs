@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state or logic. Start and Update are empty.
+/// </summary>
+public class LaunchMultiPlayer : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
