@@ -125,14 +125,18 @@ public class HorizontalScrollSnap : MonoBehaviour
 
 	void Lerptobttn(int position)
 	{
+		float newX = Mathf.Lerp (panel.anchoredPosition.x, position, Time.deltaTime * 10f);
+		panel.anchoredPosition = new Vector2 (newX, panel.anchoredPosition.y);
 	}
 
 	public void StartDrag()
 	{
+		dragging = true;
 	}
 
 	public void EndDrag()
 	{
+		dragging = false;
 	}
 
 	void CheckLocks()

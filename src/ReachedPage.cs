@@ -1,0 +1,6 @@
+/// <summary>The pages whose interstitial AdsManager.SetStatusWithDelay shows.</summary>
+public enum ReachedPage
+{
+    LevelComplete,
+    LevelFail
+}
