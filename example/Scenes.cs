@@ -170,8 +170,8 @@ public static class Scenes
 
         var clear = Script<NewLCManagerScript>();
         clear.controlsCanvas = dashboard.gameObject;
-        // Ramp n pays 500 (n + 1) cash.
-        clear.completeCash = Enumerable.Range(1, 18).Select(n => 500 * (n + 1)).ToArray();
+        // Ramp n pays 500 (n + 1) cash; ShowFinalLc reads entry 18 before it caps the count at 18.
+        clear.completeCash = Enumerable.Range(1, 19).Select(n => 500 * (n + 1)).ToArray();
         Fill(clear, 2);
         On(clear.allBgSounds);
         var fail = Script<NewLFManagerScript>();
