@@ -92,6 +92,7 @@ public static class PhotonNetwork
         connected = false;
         room = waiting = null;
         isMasterClient = false;
+        player = new PhotonPlayer("player");
     }
 
     public static void JoinRandomRoom() => Engine.Later(() =>
