@@ -32,7 +32,6 @@ namespace UnityEngine
 
         public static void Destroy(Object o)
         {
-            if (o is Component c) o = c.gameObject;
             if (o is not GameObject g || g.destroyed) return;
             foreach (var child in g.transform.children.ToList()) Destroy(child.gameObject);
             g.transform.parent?.children.Remove(g.transform);

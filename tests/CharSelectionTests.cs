@@ -14,14 +14,14 @@ public class CharSelectionTests
     [Fact]
     public void FirstRunLocksAllButTheFirstCharacterAndFramesTheSelectedOne()
     {
-        Screen("UltraRampAvailCash 700");
+        var play = Screen("UltraRampAvailCash 700").Do("show");
         Assert.Equal(1, Pref("SelectedChar"));
         Assert.Equal(1, Pref("CharUnlocked1"));
         Assert.All(Enumerable.Range(2, 7), i => Assert.Equal(0, Pref("CharUnlocked" + i)));
         Assert.Equal(new[] { "HorizontalScrollSnap.GreenSelectedFrame[0]" }, Engine.Objects.Where(g => g.activeInHierarchy && g.name.Contains("GreenSelectedFrame")).Select(g => g.name));
         Assert.True(Active("HorizontalScrollSnap.allAvailButtons[0]") && !Active("HorizontalScrollSnap.allBuyButtons[0]"));
         Assert.True(Active("HorizontalScrollSnap.allBuyButtons[7]") && !Active("HorizontalScrollSnap.allAvailButtons[7]"));
-        Assert.Equal("700", Text("HorizontalScrollSnap.toalCash"));
+        Assert.Contains("text HorizontalScrollSnap.toalCash = 700", play.Lines);
     }
 
     [Fact]

@@ -28,6 +28,7 @@ public class LevelTests
     [Fact]
     public void ATempLevelOffRamp2SpawnsTheC1CarWithItsCameraAndCanvas()
     {
+        (RCC_Settings.Instance.autoReset, GameManager.SelectedVehicle) = (false, null);
         var play = Level("isPlayingTempLevel 1");
         var car = Object("C1(Clone)");
         Assert.Equal(new Vector3(681, 2358.38f, 471.8f).ToString(), car.transform.position.ToString());
@@ -77,11 +78,9 @@ public class LevelTests
     [Fact]
     public void ALaterArrivalLetsTheCharacterOutAndOpensTheCarChoiceAfterTwoSeconds()
     {
-        var play = Level("StartInit 1", "SelectedRamp 2").Do("send CharInit StartDrivePress");
-        Assert.False(Active("InitTrigger.AllVehicles[0]"));
-        play.Do("touch InitTrigger CharInit.AllChars[1]");
-        Assert.False(Active("InitTrigger.Level1"));
-        play.Do("touch InitTrigger");
+        var play = Level("StartInit 1", "SelectedRamp 2").Do("touch InitTrigger CharInit.AllChars[1]");
+        Assert.False(Active("InitTrigger.Level1") || Active("InitTrigger.AllVehicles[0]"));
+        play.Do("send CharInit StartDrivePress", "touch InitTrigger");
         Assert.True(Active("InitTrigger.Level1") && Active("InitTrigger.AllVehicles[2]") && Active("CharInit.characterControls"));
         Assert.Equal(60, Object("CharInit.AllChars[1]").transform.position.x);
         Assert.Equal(2, Pref("StartInit"));

@@ -21,6 +21,7 @@ class Play
     {
         Lines.Clear();
         foreach (var command in commands) session.Do(command);
+        Xunit.Assert.DoesNotContain(Lines, l => l.StartsWith("error") || l.StartsWith("no active object"));
         return this;
     }
 
