@@ -97,10 +97,10 @@ namespace UnityEngine
         internal GameObject Clone(Transform parent)
         {
             var g = new GameObject(name, transform.GetType()) { tag = tag, active = active };
+            g.transform.parent = parent;
             g.transform.localPosition = transform.localPosition;
             g.transform.localScale = transform.localScale;
             g.transform.rotation = transform.rotation;
-            g.transform.parent = parent;
             foreach (var c in components.Where(c => c is not Transform))
             {
                 var k = (Component)c.Copy();
