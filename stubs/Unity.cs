@@ -328,8 +328,9 @@ namespace UnityEngine
         /// <summary>Runs an action at the start of the next frame (the answers of a network).</summary>
         public static void Later(Action action) => later.Enqueue(action);
 
-        public static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m && m.enabled && m.gameObject.activeInHierarchy);
+        static bool Live(MonoBehaviour m) => m && m.enabled && m.gameObject.activeInHierarchy;
+
+        public static IEnumerable<MonoBehaviour> Behaviours() => objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(Live);
 
         /// <summary>Calls the method of that name, public or not, as Unity's messages do; false when there is none.</summary>
         public static bool Send(object target, string name, params object[] args)
@@ -394,7 +395,7 @@ namespace UnityEngine
                 m.started = true;
                 Send(m, "Start");
             }
-            foreach (var m in live.Where(m => m && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "Update");
+            foreach (var m in live.Where(Live)) Send(m, "Update");
             foreach (var r in routines.Where(r => r.at <= now).ToList()) Step(r);
             foreach (var i in invokes.Where(i => i.at <= now + 1e-6).ToList())
             {
