@@ -21,8 +21,9 @@ public class CompleteTriggerCheckerMultiPlayer : Photon.PunBehaviour {
         if (other.gameObject.tag == "Player" && !Reached)
         {
 
-          
-            PhotonNetwork.player.AddScore(1);
+            Reached = true;
+            if (other.gameObject.transform.root.gameObject.GetComponent<PhotonView>().isMine)
+                PhotonNetwork.player.AddScore(1);
             // The player's root PhotonView is told on every client that a player reached the goal.
             // Disabling the trigger everywhere keeps a second arrival from scoring.
             other.gameObject.transform.root.gameObject.GetComponent<PhotonView>().RPC("CheckForComnplete",PhotonTargets.All, null);

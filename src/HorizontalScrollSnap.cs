@@ -148,13 +148,13 @@ public class HorizontalScrollSnap : MonoBehaviour
 		for (int i=1; i < bttn.Length; i++) {
 
 			if (PlayerPrefs.GetInt ("CharUnlocked" + i) == 1) {
-				charAvailText.text = string.Empty;
+				if (i == minLoop) charAvailText.text = string.Empty;
 				allBuyButtons [i-1].gameObject.SetActive (false);
 				allAvailButtons [i-1].gameObject.SetActive (false);
 				allAvailButtons [i-1].gameObject.SetActive (true);
 			
 			} else if (PlayerPrefs.GetInt ("CharUnlocked" + i) == 0) {
-				charAvailText.text = charPrices [i-1].ToString ();
+				if (i == minLoop) charAvailText.text = charPrices [i-1].ToString ();
 				allBuyButtons[i-1].gameObject.SetActive(false);
 				allAvailButtons [i-1].gameObject.SetActive (false);
 				allBuyButtons [i-1].gameObject.SetActive (true);

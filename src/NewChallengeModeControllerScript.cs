@@ -5,7 +5,7 @@ public class NewChallengeModeControllerScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (PlayerPrefs.HasKey ("isnewchallengeshown")) {
+		if (!PlayerPrefs.HasKey ("isnewchallengeshown")) {
 			PlayerPrefs.SetInt ("isnewchallengeshown", 0);
 		}
 	}

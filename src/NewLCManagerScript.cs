@@ -236,7 +236,7 @@ public class NewLCManagerScript : MonoBehaviour {
 				
 				if(clickedButton=="Store"){
 				storeObj.gameObject.SetActive(true);
-				GameAnalytics.NewDesignEvent("LC:Play");
+				GameAnalytics.NewDesignEvent("LC:Store");
 				
 				}
 				
@@ -366,10 +366,8 @@ public class NewLCManagerScript : MonoBehaviour {
 		public void DoubleReward()
 				{
 					
-					// Pays the same minus-two entry as LuckyReward and does not change scenes. The
-					// toast is shown twice.
+					// Pays the same minus-two entry as LuckyReward and does not change scenes.
 					PlayerPrefs.SetInt("UltraRampAvailCash",PlayerPrefs.GetInt("UltraRampAvailCash")+completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-2]);
-					AdsManager.Instance.ShowToast(completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-2] + " Cash Added Successfully");
 					AdsManager.Instance.ShowToast(completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-2] + " Cash Added Successfully");
 					
 					

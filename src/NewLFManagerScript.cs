@@ -141,10 +141,9 @@ public class NewLFManagerScript : MonoBehaviour {
 				}
 				if(clickedButton=="Play"){
 					
-					// On the second counted fail the counter resets and the unlock-all-ramps offer
-					// replaces the retry. Once the count passes 2, this offer never shows again,
-					// because only this branch resets it.
-					if((PlayerPrefs.GetInt("FailCount")==2)){
+					// From the second counted fail on, the counter resets and the unlock-all-ramps
+					// offer replaces the retry.
+					if((PlayerPrefs.GetInt("FailCount")>=2)){
 						PlayerPrefs.SetInt("FailCount",0);
 					
 						UnlockAllrampsObj.gameObject.SetActive(true);

@@ -27,12 +27,15 @@ public class CharSelectionTests
     [Fact]
     public void ADragSnapsToTheNearestButtonOnceItEnds()
     {
-        var play = Screen().Do("wait 1", "send HorizontalScrollSnap StartDrag", "move HorizontalScrollSnap.panel -1300 0", "wait 0.5");
+        var play = Screen().Do("wait 1");
+        Assert.Equal("", Script<HorizontalScrollSnap>().charAvailText.text);
+        play.Do("send HorizontalScrollSnap StartDrag", "move HorizontalScrollSnap.panel -1300 0", "wait 0.5");
         var panel = (RectTransform)Object("HorizontalScrollSnap.panel").transform;
         Assert.Equal(-1300, panel.anchoredPosition.x);
         play.Do("send HorizontalScrollSnap EndDrag", "wait 1.5");
         Assert.Equal(-1200, panel.anchoredPosition.x, 0.5);
         Assert.Equal("HorizontalScrollSnap.bttn[3]", Script<HorizontalScrollSnap>().CentreButton);
+        Assert.Equal("2000", Script<HorizontalScrollSnap>().charAvailText.text);
     }
 
     [Fact]

@@ -44,7 +44,7 @@ public class RaceTests
     public void TheFirstCarAtTheFinishWinsAndTheRaceEnds(string car, string panel)
     {
         var play = Race().Do("wait 0.1", "opponent joins", "touch CompleteTriggerCheckerMultiPlayer " + car);
-        if (car == null) Assert.Contains("photon player score 1", play.Lines);
+        Assert.Equal(car == null, play.Lines.Contains("photon player score 1"));
         Assert.True(Active("GameManagerMultiPlayer." + panel) && !Active("GameManagerMultiPlayer.rcc_Canvas"));
         Assert.False(Active("GameManagerMultiPlayer.lcobj") && Active("GameManagerMultiPlayer.lfObj"));
         Assert.Null(PhotonNetwork.room);

@@ -125,7 +125,7 @@ public class ScreenTests
     {
         var play = Cleared(3, 3).Do(Clear("levelClearNoThanks"), Clear("DoubleCash"));
         Assert.Equal(2500 + 2000, Pref("UltraRampAvailCash"));
-        Assert.Equal(2, play.Lines.Count(l => l == "toast 2000 Cash Added Successfully"));
+        Assert.Equal(1, play.Lines.Count(l => l == "toast 2000 Cash Added Successfully"));
         play.Do(Clear("FreeCash"));
         Assert.Equal(5000, Pref("UltraRampAvailCash"));
         play.Do(Clear("LuckyDoubleRewaed"));
