@@ -165,11 +165,11 @@ public class HorizontalScrollSnap : MonoBehaviour
 
 	public void OnRightBtnClicked()
 	{
-		CharSets [i].SetActive (false);
-		CharSets [i + 1].SetActive (true);
-		i = i + 1;
+		CharSets [charSetIndex].SetActive (false);
+		CharSets [charSetIndex + 1].SetActive (true);
+		charSetIndex = charSetIndex + 1;
 
-		if (i == 3) {
+		if (charSetIndex == 3) {
 			LeftBtn.SetActive (true);
 			RightBtn.SetActive (false);
 		} else {
@@ -181,17 +181,16 @@ public class HorizontalScrollSnap : MonoBehaviour
 		CheckLocks ();
 	}
 	/// <summary>
-	/// Index of the visible CharSets page, from 0 to 3. The for loops declare their own i and leave
-	/// this field untouched.
+	/// Index of the visible CharSets page, from 0 to 3.
 	/// </summary>
-	int i;
+	int charSetIndex;
 	public void OnLeftBtnClicked()
 	{
-		CharSets [i].SetActive (false);
-		CharSets [i - 1].SetActive (true);
-		i = i - 1;
+		CharSets [charSetIndex].SetActive (false);
+		CharSets [charSetIndex - 1].SetActive (true);
+		charSetIndex = charSetIndex - 1;
 
-		if (i == 0) {
+		if (charSetIndex == 0) {
 			LeftBtn.SetActive (false);
 			RightBtn.SetActive (true);
 		} else {

@@ -16,7 +16,7 @@ public class InitTrigger : MonoBehaviour
     public GameObject Level4;
     public GameObject[] AllVehicles;
 
-    int i;
+    int getDownCount;
     private void Start()
     {
         // On ramp 2 the vehicles stay hidden until the first arrival.
@@ -53,7 +53,7 @@ public class InitTrigger : MonoBehaviour
                 // CharPos is indexed by StartInit itself, which is 1 here.
                 AllChars[PlayerPrefs.GetInt("SelectedChar") - 1].transform.position = CharPos[PlayerPrefs.GetInt("StartInit")].transform.position;
                 Destroy(Rcc_Canvas.GetComponent<RCC_DashboardInputs>().carController.gameObject);
-                i++;
+                getDownCount++;
                 // Advancing StartInit sends the next arrival into the instruction branch.
                 PlayerPrefs.SetInt("StartInit", PlayerPrefs.GetInt("StartInit") + 1);
                 // Invoked by name, so renaming ChooseCar breaks it silently. The popup opens two
@@ -86,13 +86,13 @@ public class InitTrigger : MonoBehaviour
         CharacterControl.SetActive(true);
         Destroy(Rcc_Canvas.GetComponent<RCC_DashboardInputs>().carController.gameObject);
         AllChars[PlayerPrefs.GetInt("SelectedChar") - 1].transform.position = CharPos[PlayerPrefs.GetInt("StartInit")].transform.position;
-        i++;
+        getDownCount++;
         // Writes the instance counter, not the stored value plus one. The counter wraps to 0 after
         // reaching 2.
-        PlayerPrefs.SetInt("StartInit", i);
-        if (i >= 2)
+        PlayerPrefs.SetInt("StartInit", getDownCount);
+        if (getDownCount >= 2)
         {
-            i = 0;
+            getDownCount = 0;
         }
     }
 

@@ -71,7 +71,7 @@ public class NewLFManagerScript : MonoBehaviour {
 				characterControls.gameObject.SetActive(false);
 				lastCamera.gameObject.SetActive(true);
 				lfObj.gameObject.SetActive(true);
-				LcAnims();
+				LfAnims();
 
 				
 				if(PlayerPrefs.GetInt("TotalRampsUnlocked")>1){
@@ -81,7 +81,7 @@ public class NewLFManagerScript : MonoBehaviour {
 				GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "Ramp"+PlayerPrefs.GetInt("SelectedRamp"));
 				Physics.gravity = new Vector3(0f,-9.81f,0f);
 			}
-		void LcAnims(){
+		void LfAnims(){
 		iTween.ScaleFrom(lfBg, iTween.Hash("x", 0, "y", 0,"time",0.5f,"easeType",iTween.EaseType.easeInOutBounce,"delay",0.3f));
 		iTween.ScaleFrom(freeCash, iTween.Hash("x", 0, "y", 0,"time",0.5f,"easeType",iTween.EaseType.easeInOutBounce,"delay",0.7f));
 		iTween.MoveFrom(newVehiclesBtn, iTween.Hash("y", -100,"time",0.5f,"easeType",iTween.EaseType.easeOutBack,"delay",0.9f));
