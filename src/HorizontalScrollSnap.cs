@@ -57,8 +57,7 @@ public class HorizontalScrollSnap : MonoBehaviour
 		}
 
 
-		int bttnLenght = bttn.Length;
-		distance = new float[bttnLenght];
+		distance = new float[bttn.Length];
 		// Assumes at least two buttons, evenly spaced. For example, x positions 0 and 400 give a
 		// 400-unit step, and button n sits at n * -400.
 		bttndistance = (int)Mathf.Abs(bttn[1].GetComponent<RectTransform>().anchoredPosition.x - bttn[0].GetComponent<RectTransform>().anchoredPosition.x);
@@ -142,19 +141,17 @@ public class HorizontalScrollSnap : MonoBehaviour
 	void CheckLocks()
 	{
 
-		int minLoop = minbttnnumber;
-
 		// Button i maps to the key CharUnlocked+i and to array slot i-1.
 		for (int i=1; i < bttn.Length; i++) {
 
 			if (PlayerPrefs.GetInt ("CharUnlocked" + i) == 1) {
-				if (i == minLoop) charAvailText.text = string.Empty;
+				if (i == minbttnnumber) charAvailText.text = string.Empty;
 				allBuyButtons [i-1].gameObject.SetActive (false);
 				allAvailButtons [i-1].gameObject.SetActive (false);
 				allAvailButtons [i-1].gameObject.SetActive (true);
 			
 			} else if (PlayerPrefs.GetInt ("CharUnlocked" + i) == 0) {
-				if (i == minLoop) charAvailText.text = charPrices [i-1].ToString ();
+				if (i == minbttnnumber) charAvailText.text = charPrices [i-1].ToString ();
 				allBuyButtons[i-1].gameObject.SetActive(false);
 				allAvailButtons [i-1].gameObject.SetActive (false);
 				allBuyButtons [i-1].gameObject.SetActive (true);

@@ -380,14 +380,11 @@ public class NewLCManagerScript : MonoBehaviour {
 					// The tripled or fixed value is written back into completeCash itself.
 					// ShowFinalLc then pays that stored value, and later reads in this scene see
 					// it too.
-					int reward = completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1] * 3;
-					completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1] =reward;
+					completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1] *= 3;
 					}
 					else {
 					// A replayed older ramp gets a flat 500 instead of a multiple of its reward.
-					int reward = 500;
-				
-					completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1] =reward;
+					completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1] =500;
 					}
 					
 					AdsManager.Instance.ShowToast(completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1] + " Cash Added Successfully");
