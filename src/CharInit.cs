@@ -113,7 +113,7 @@ public class CharInit : Photon.PunBehaviour {
                     originalgo = RVehicleStarter.obj.vehicleprefabs[veh];
                     vh = Instantiate(originalgo, new Vector3(681, 2358.38f, 471.80f), originalgo.transform.rotation);
                     vh.transform.GetComponentInParent<RCC_CarControllerV3>().SendMessage("Act", rootOfPlayer, SendMessageOptions.DontRequireReceiver);
-                    GameManager.SelectedVehicle = (vh.transform.GetComponentInParent<RCC_CarControllerV3>()).gameObject.name;
+                    GameManager.SelectedVehicle = vh.transform.GetComponentInParent<RCC_CarControllerV3>().gameObject.name;
                     RVehicleStarter.obj.mobilecontrols.SetActive(true);
                     RCCSettings.autoReset = true;
                     LevelComplete.playercarsounds = vh.transform.Find("All Audio Sources").gameObject;

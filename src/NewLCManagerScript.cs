@@ -111,37 +111,37 @@ public class NewLCManagerScript : MonoBehaviour {
 			int random = Random.Range(2,5);
 			// Integer division happens before rounding, so RoundToInt gets an already truncated
 			// value. Example: 1000 / 3 gives 333.
-			int percentage = Mathf.RoundToInt((completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1])/random);
+			int percentage = Mathf.RoundToInt(completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1]/random);
 			if(PlayerPrefs.GetInt("TotalRampsUnlocked")==1)
 			{
-			skillText.text = 200.ToString();
-			damageText.text = 300.ToString();
+			skillText.text = "200";
+			damageText.text = "300";
 			}
 			if(PlayerPrefs.GetInt("TotalRampsUnlocked")>1)
 			{
 				if(random==3)
 			{
-				skillText.text = 600.ToString();
-			    damageText.text = 400.ToString();
+				skillText.text = "600";
+			    damageText.text = "400";
 
 			}
 			if(random==4)
 			{
-				skillText.text = 400.ToString();
-			    damageText.text = 600.ToString();
+				skillText.text = "400";
+			    damageText.text = "600";
 			}
 			if(random==5)
 			{
-			    skillText.text = 300.ToString();
-			    damageText.text = 700.ToString();
+			    skillText.text = "300";
+			    damageText.text = "700";
 			}
 			if(random==2)
 			{
-			skillText.text = 300.ToString();
-			damageText.text = 700.ToString();
+			skillText.text = "300";
+			damageText.text = "700";
 			}
 			}
-			totalText.text=(completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1]).ToString();
+			totalText.text=completeCash[PlayerPrefs.GetInt("TotalRampsUnlocked")-1].ToString();
 
 			
 				
