@@ -247,7 +247,7 @@ public class HorizontalScrollSnap : MonoBehaviour
 
 
 		if (clickedButton == "UnlockEverything") {
-			Purchaser.Instance.BuyProductID (8);
+			Purchaser.Instance.BuyProductID (Purchasers.unlockAllNormalMode);
 			GameAnalytics.NewDesignEvent ("CharSel:UnlockEverything");
 		}
 

@@ -3,7 +3,7 @@ using UnityEngine.Purchasing;
 
 /// <summary>
 /// Persistent purchase controller: asks the store for the product at an index and grants what was bought.
-/// Index 0 is no ads, 2 all characters, 8 everything; Purchasers names the others.
+/// Index 0 is no ads and 2 all characters; Purchasers names the others.
 /// </summary>
 public class Purchaser : MonoBehaviour {
 	public static Purchaser Instance;

@@ -5,6 +5,6 @@ public static class Purchasers
 {
     public const int unlockAllVehiclesNormalMode = 1;
     public const int unlockAllRampsNormalMode = 3;
-    // The everything product, which the character screen passes as 8.
+    // The everything product.
     public const int unlockAllNormalMode = 8;
 }
